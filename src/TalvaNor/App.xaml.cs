@@ -1,3 +1,5 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.Windows.AppLifecycle;
@@ -5,6 +7,11 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
+using TalvaNor.Activation;
+using TalvaNor.Contracts.Services;
+using TalvaNor.Services;
+using TalvaNor.ViewModels;
+using TalvaNor.Views;
 using Windows.Storage;
 using WinRT.Interop;
 
@@ -171,6 +178,74 @@ namespace TalvaNor
                 return;
             });
             redirectSemaphore.WaitOne();
+        }
+    }
+
+    public partial class App : Application
+    {
+        // The host that builds the app's services and view models.
+        public IHost Host { get; }
+
+        public static T GetService<T>() where T : class
+        {
+            if ((Current as App)!.Host.Services.GetService(typeof(T)) is not T service)
+            {
+                throw new ArgumentException($"{typeof(T)} needs to be registered in App.");
+            }
+
+            return service;
+        }
+
+        // Program.IsStartupModernUI finds an open window of this app by this title.
+        public static Window MainWindow { get; } = new Window() { Title = "TalvaNor" };
+
+        public App()
+        {
+            InitializeComponent();
+
+            Host = Microsoft.Extensions.Hosting.Host.CreateDefaultBuilder()
+                .UseContentRoot(AppContext.BaseDirectory)
+                .ConfigureServices((context, services) =>
+                {
+                    // Activation
+                    services.AddTransient<ActivationHandler<LaunchActivatedEventArgs>, DefaultActivationHandler>();
+                    services.AddSingleton<IActivationService, ActivationService>();
+
+                    // Services
+                    services.AddSingleton<ISvgIconCache, SvgIconCache>();
+                    services.AddSingleton<INavigationService, NavigationService>();
+                    services.AddSingleton<INavigationViewService, NavigationViewService>();
+
+                    // Views and ViewModels
+                    services.AddSingleton<ShellViewModel>();
+                    services.AddTransient<ShellPage>();
+                    services.AddTransient<ConnectionInfoViewModel>();
+                    services.AddTransient<ConnectionInfoPage>();
+                    services.AddTransient<RDPConnectionsViewModel>();
+                    services.AddTransient<RDPConnectionsPage>();
+                    services.AddTransient<WelcomePage>();
+                })
+                .Build();
+
+            AppServerClient.AppServerClientSingleton.GetAppServerClientConnector().ConnectionsChanged += OnConnectionsChanged;
+        }
+
+        protected override async void OnLaunched(LaunchActivatedEventArgs args)
+        {
+            base.OnLaunched(args);
+
+            await GetService<IActivationService>().ActivateAsync(args);
+        }
+
+        // The backend's list changed (a connection was added): the navigation pane lists it anew.
+        private void OnConnectionsChanged(object? sender, EventArgs e)
+        {
+            MainWindow.DispatcherQueue.TryEnqueue(() =>
+            {
+                ShellViewModel shell = GetService<ShellViewModel>();
+                shell.Connections.Clear();
+                shell.GetConnections();
+            });
         }
     }
 }

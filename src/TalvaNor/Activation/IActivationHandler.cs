@@ -1,0 +1,8 @@
+namespace TalvaNor.Activation;
+
+public interface IActivationHandler
+{
+    bool CanHandle(object args);
+
+    Task HandleAsync(object args);
+}

@@ -1,0 +1,5 @@
+namespace TalvaNor.Classes;
+
+public class PublishedItem
+{
+}

@@ -1,0 +1,6 @@
+namespace TalvaNor.Contracts.Services;
+
+public interface IActivationService
+{
+    Task ActivateAsync(object activationArgs);
+}

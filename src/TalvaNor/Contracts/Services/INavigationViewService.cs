@@ -1,0 +1,8 @@
+using Microsoft.UI.Xaml.Controls;
+
+namespace TalvaNor.Contracts.Services;
+
+public interface INavigationViewService
+{
+    void Initialize(NavigationView navigationView);
+}

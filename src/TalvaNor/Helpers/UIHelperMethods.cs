@@ -1,0 +1,24 @@
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Media;
+using TalvaNor.Contracts.Services;
+using TalvaNor.Services;
+
+namespace TalvaNor.Helpers;
+
+/// <summary>
+/// Functions that the pages call through x:Bind.
+/// </summary>
+public static class UIHelperMethods
+{
+    public static string GetConvertedResource(string key) => key.GetLocalized();
+
+    /// <summary>
+    /// A preloaded icon, by its name, from the folder of the current theme.
+    /// </summary>
+    public static ImageSource? GetIcon(string name)
+    {
+        string theme = Application.Current.RequestedTheme == ApplicationTheme.Dark ? "theme-dark" : "theme-light";
+        string path = SvgIconCache.ResolveUnpackagedPath($"ms-appx:///Assets/Images/{theme}/{name}.svg");
+        return App.GetService<ISvgIconCache>().GetFromCache(path)?.SvgSource;
+    }
+}
