@@ -20,12 +20,7 @@ public class NavigationService : INavigationService
         get => _frame;
         set
         {
-            if (_frame != null)
-            {
-                _frame.Navigating -= OnNavigating;
-                _frame.Navigated -= OnNavigated;
-            }
-
+            // Set once, by the one ShellPage.
             _frame = value;
 
             if (_frame != null)

@@ -13,12 +13,9 @@ namespace TalvaNor.Services;
 /// </summary>
 public class NavigationViewService : INavigationViewService
 {
-    private NavigationView? _navigationView;
-
     public void Initialize(NavigationView navigationView)
     {
-        _navigationView = navigationView;
-        _navigationView.ItemInvoked += OnItemInvoked;
+        navigationView.ItemInvoked += OnItemInvoked;
     }
 
     private void OnItemInvoked(NavigationView sender, NavigationViewItemInvokedEventArgs args)
