@@ -171,10 +171,15 @@ namespace TalvaNor
 
             Task.Run(() =>
             {
-                // If the redirect throws, the semaphore is never released and the caller waits
-                // forever.
-                keyInstance.RedirectActivationToAsync(args).AsTask().Wait();
-                redirectSemaphore.Release();
+                // Released even if the redirect throws, so the caller never waits forever.
+                try
+                {
+                    keyInstance.RedirectActivationToAsync(args).AsTask().Wait();
+                }
+                finally
+                {
+                    redirectSemaphore.Release();
+                }
                 return;
             });
             redirectSemaphore.WaitOne();

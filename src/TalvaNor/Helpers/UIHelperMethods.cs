@@ -1,7 +1,6 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Media;
 using TalvaNor.Contracts.Services;
-using TalvaNor.Services;
 
 namespace TalvaNor.Helpers;
 
@@ -18,7 +17,6 @@ public static class UIHelperMethods
     public static ImageSource? GetIcon(string name)
     {
         string theme = Application.Current.RequestedTheme == ApplicationTheme.Dark ? "theme-dark" : "theme-light";
-        string path = SvgIconCache.ResolveUnpackagedPath($"ms-appx:///Assets/Images/{theme}/{name}.svg");
-        return App.GetService<ISvgIconCache>().GetFromCache(path)?.SvgSource;
+        return App.GetService<ISvgIconCache>().GetFromCache($"ms-appx:///Assets/Images/{theme}/{name}.svg")?.SvgSource;
     }
 }

@@ -33,9 +33,8 @@ public class SvgIconCache : ISvgIconCache
         // the load again.
         if (item != null)
         {
-            // Entries are stored under the lowercased resolved file path, not the key passed in,
-            // so a later lookup hits only when the caller passes that same lowercased path.
-            _cache.TryAdd(item.FilePath.ToLower(),item);
+            // Stored under the path passed in, so a later lookup by that same path hits.
+            _cache.TryAdd(path,item);
         }
         return item;
     }
@@ -51,8 +50,8 @@ public class SvgIconCache : ISvgIconCache
         var tasks = new List<Task>();
         foreach (var path in paths)
         {
-            // Calls start one after another and run together, so two paths naming one file may
-            // both load it, with TryAdd keeping the first.
+            // Calls start one after another and run together, so a path given twice may be
+            // loaded twice, with TryAdd keeping the first.
             tasks.Add(GetOrLoadAsync(path));
         }
         await Task.WhenAll(tasks);
@@ -232,7 +231,7 @@ public class SvgIconCache : ISvgIconCache
         // For ms-appx:///Assets/Icons/file.svg, resolve to <app-dir>/Assets/Icons/file.svg
         string appDir = AppContext.BaseDirectory;
         string relativePath = msAppxPath.Replace("ms-appx:///", "").Replace("/", "\\");
-        // Lowercased to match the cache key form.
+        // Lowercased, as an item's FilePath is.
         return Path.Combine(appDir, relativePath).ToLower();
     }
 }
