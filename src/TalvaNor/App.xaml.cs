@@ -41,9 +41,9 @@ namespace TalvaNor
 
             // True means activation went to the registered instance and this process should exit
             // without starting UI.
-            bool isRedirectDecisionMaded = DecideRedirection();
-            // If we lost the redirection, the the app is started
-            if (!isRedirectDecisionMaded)
+            bool isRedirected = DecideRedirection();
+            // If we lost the redirection, the app is started
+            if (!isRedirected)
             {
                 Application.Start((p) =>
                 {
@@ -51,7 +51,7 @@ namespace TalvaNor
                     // dispatcher.
                     var context = new DispatcherQueueSynchronizationContext(DispatcherQueue.GetForCurrentThread());
                     SynchronizationContext.SetSynchronizationContext(context);
-                    var app = new App();
+                    new App();
                 });
             }
         }
@@ -80,13 +80,13 @@ namespace TalvaNor
         static bool IsStartupModernUI()
         {
             // find modern UI at first
-            IntPtr m_modernWin = IntPtr.Zero;
-            AppServerClient.InteropUtils.GetModernLauncherWindow(ref m_modernWin);
+            IntPtr modernWin = IntPtr.Zero;
+            AppServerClient.InteropUtils.GetModernLauncherWindow(ref modernWin);
 
-            if (!(m_modernWin == IntPtr.Zero))
+            if (modernWin != IntPtr.Zero)
             {
-                AppServerClient.UserImports.ShowWindow(m_modernWin, AppServerClient.InteropUtils.SW.SW_SHOW);
-                AppServerClient.UserImports.SetForegroundWindow(m_modernWin);
+                AppServerClient.UserImports.ShowWindow(modernWin, AppServerClient.InteropUtils.SW.SW_SHOW);
+                AppServerClient.UserImports.SetForegroundWindow(modernWin);
                 // Returning false makes Main exit, so the open launcher is reused instead of
                 // starting a second UI.
                 return false;
@@ -125,8 +125,6 @@ namespace TalvaNor
         }
         private static async void OnActivated(object sender, AppActivationArguments args)
         {
-            ExtendedActivationKind aKind = args.Kind;
-
             var completionSource = new TaskCompletionSource();
             // Activated arrives off the UI thread, so window calls are marshalled onto the
             // dispatcher queue.
@@ -135,7 +133,6 @@ namespace TalvaNor
                 App.MainWindow.Activate();
                 AppServerClient.UserImports.SetForegroundWindow(WindowNative.GetWindowHandle(App.MainWindow));
                 completionSource.SetResult();
-                return;
             });
             await completionSource.Task;
         }
@@ -180,7 +177,6 @@ namespace TalvaNor
                 {
                     redirectSemaphore.Release();
                 }
-                return;
             });
             redirectSemaphore.WaitOne();
         }
