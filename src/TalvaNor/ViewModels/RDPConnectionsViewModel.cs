@@ -62,9 +62,7 @@ public class RDPConnectionsViewModel : ObservableRecipient, INavigationAware
 
         // The parameter must be a JSON string such as {"id":"a"}; a non-string throws on the cast,
         // invalid JSON throws on parsing.
-        string jobj = (string)parameter;
-        JObject joAnonymousTypeObject = JObject.Parse(jobj);
-        string? id = joAnonymousTypeObject["id"]?.ToString();
+        string? id = JObject.Parse((string)parameter)["id"]?.ToString();
         if (id == null)
             return;
 

@@ -48,7 +48,7 @@ public class ShellViewModel : ObservableRecipient
         {
             // "0:0" is the new-connection entry. Assigning it (or null) never changes the
             // selection, so the previous selection stays.
-            if (value != null && value != null && value.Id != "0:0")
+            if (value != null && value.Id != "0:0")
             {
                 SetProperty(ref _selected, value);
             }
