@@ -16,10 +16,10 @@ public sealed partial class WelcomePage : Page
         ApplicationSettings.WelcomePage = true;
 
         // Disabled admin option
-        int retVal2 = AppServerClientHelper.GetCanAction((int)AppServerClient.action.action_auth, "");
-        // Only a result of exactly 1 shows the add-connection prompt; any other value shows the
+        int canAuth = AppServerClientHelper.GetCanAction((int)AppServerClient.action.action_auth, "");
+        // Only an allowed action shows the add-connection prompt; any other value shows the
         // blocked-by-administrator message instead.
-        if (retVal2 == 1)
+        if (canAuth == AppServerClientHelper.AC_ACTION_ALLOWED)
         {
             DisableOptionsPageControl.Visibility = Visibility.Collapsed;
             DefaultWelcomePageControl.Visibility = Visibility.Visible;
@@ -29,7 +29,6 @@ public sealed partial class WelcomePage : Page
             DisableOptionsPageControl.Visibility = Visibility.Visible;
             DefaultWelcomePageControl.Visibility = Visibility.Collapsed;
         }
-        
     }
     private void AddConnection_Click(object sender, RoutedEventArgs e)
     {
@@ -46,7 +45,4 @@ public sealed partial class WelcomePage : Page
         ApplicationSettings.WelcomePage = false;
         base.OnNavigatedFrom(e);
     }
-
-
-
 }
