@@ -34,7 +34,7 @@ public class SvgIconCache : ISvgIconCache
         if (item != null)
         {
             // Stored under the path passed in, so a later lookup by that same path hits.
-            _cache.TryAdd(path,item);
+            _cache.TryAdd(path, item);
         }
         return item;
     }
@@ -106,15 +106,13 @@ public class SvgIconCache : ISvgIconCache
             
             // Handle ms-appx paths
             if (path.StartsWith("ms-appx://"))
-            { 
+            {
                 try
                 {
-
-
                     file = await Windows.Storage.StorageFile.GetFileFromApplicationUriAsync(new Uri(path));
                 }
-                catch (Exception ex)
-                { 
+                catch (Exception)
+                {
                     try
                     {
                         // If the packaged lookup throws, the ms-appx path is mapped onto the app
@@ -130,16 +128,14 @@ public class SvgIconCache : ISvgIconCache
                             return null;
                         }
                     }
-                    catch (Exception iex)
+                    catch (Exception)
                     {
                         return null;
                     }
                 }
-
             }
             else if (File.Exists(path))
             {
-          
                 file = await Windows.Storage.StorageFile.GetFileFromPathAsync(path);
             }
             else
@@ -147,34 +143,24 @@ public class SvgIconCache : ISvgIconCache
                 return null;
             }
             
-            // Get file properties to extract dimensions
-            var properties = await file.GetBasicPropertiesAsync();
-            
             // Read SVG content to get dimensions (SVGs are XML-based)
-            var dimensions = await GetSvgDimensionsAsync(file);
             // Only the width attribute is read, so a non-square icon gets its width as both width
             // and height.
-            int size = dimensions;
+            var size = await GetSvgDimensionsAsync(file);
             
             // Create SVG source and set it asynchronously
             var svgSource = new SvgImageSource();
 
-           
-   
             // The SVG is parsed here so that a file it cannot render is never cached.
             using (var stream = await file.OpenReadAsync())
             {
-          
                 var status = await svgSource.SetSourceAsync(stream);
                 if (status != SvgImageSourceLoadStatus.Success)
                 {
                     return null;
                 }
             }
-           
 
-       
-            
             // Create and return the item
             return new SvgIconItem
             {
@@ -211,7 +197,7 @@ public class SvgIconCache : ISvgIconCache
             // Default size if parsing fails
             return 48;
         }
-        catch(Exception ex)
+        catch(Exception)
         {
             return 48;
         }
